@@ -1,0 +1,102 @@
+using UnityEngine;
+using DragonBones;
+
+/// <summary>
+/// Spike projectile that flies until its health or lifetime runs out, then plays its animation once
+/// and removes itself.
+/// </summary>
+public class 行为_加拉塔仙人掌子弹Jltxrzzd : MonoBehaviour
+{
+	public GameObject 击退;
+
+	public GameObject[] 打击音效 = new GameObject[0];
+
+	public Zd子弹属性 Data;
+
+	public UnityArmatureComponent Arm;
+
+	private void Start()
+	{
+		Arm.animation.Play("zd");
+		Arm.AddDBEventListener("complete", 动画结束);
+	}
+
+	private void OnDestroy()
+	{
+		// This object lives under a parent root, so the root is destroyed with it. That assumes a
+		// parent always exists.
+		Object.Destroy((transform.parent).gameObject);
+	}
+
+	private void Update()
+	{
+		// Lifetime only counts down while the animation is paused, so the prefab's armature is
+		// expected to start at timeScale 0.
+		if (Arm.animation.timeScale == 0f)
+		{
+			Data.生命周期 -= Time.deltaTime;
+		}
+		if (Data.生命周期 <= (0f))
+		{
+			Data.生命值 = 0f;
+		}
+		if (Data.生命值 > (0f))
+		{
+			Data.transform.Translate(transform.up * Data.速度 * Time.deltaTime);
+			return;
+		}
+		// Once spent, the spike stops moving and its animation runs at normal speed; the complete
+		// event then destroys it.
+		Arm.animation.timeScale = 1f;
+	}
+
+	private void OnTriggerEnter2D(Collider2D collision)
+	{
+		if (Data.生命值 <= (0f))
+		{
+			return;
+		}
+		// Every trigger collider is expected to sit under a parent carrying Zsx主属性.
+		Zsx主属性 component = collision.transform.parent.GetComponent<Zsx主属性>();
+		bool flag = true;
+		if (((component.生命值 <= (0f)) || !(flag)))
+		{
+			flag = false;
+		}
+		if (component.阵营 == Data.阵营 || !(flag))
+		{
+			flag = false;
+		}
+		// Targets whose heights differ by 2 or more are ignored, so spikes pass over or under
+		// them.
+		if (((Mathf.Abs(Data.高度 - component.高度)) >= 2f) || !(flag))
+		{
+			flag = false;
+		}
+		if ((component.碰撞属性 != "地面" && component.碰撞属性 != "浮空" && component.碰撞属性 != "空中") || !(flag))
+		{
+			flag = false;
+		}
+		if (flag)
+		{
+			component.伤害(Data.攻击力, Data.攻击属性, base.gameObject, false);
+			JT击退属性 component2 = Object.Instantiate(击退, transform.position, Quaternion.identity).GetComponent<JT击退属性>();
+			component2.击退目标 = component.gameObject;
+			component2.击退值 = Data.击退值;
+			component2.击退衰减 = Data.击退衰减;
+			component2.击退方向 = (component.transform.position - Data.transform.position).normalized;
+			if (打击音效.Length != 0)
+			{
+				int num = Random.Range(0, 打击音效.Length);
+				Object.Destroy(Object.Instantiate(打击音效[num], transform.position, Quaternion.identity), 2f);
+			}
+			// Each hit costs one health, so 子弹生命值 is the number of enemies a spike can pierce.
+			Data.生命值--;
+		}
+	}
+
+	private void 动画结束(string type, EventObject eventObject)
+	{
+		Object.Destroy(base.gameObject);
+	}
+}

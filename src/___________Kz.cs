@@ -1,0 +1,67 @@
+using UnityEngine;
+
+/// <summary>
+/// Ram hitbox for the mouse-steered cactus. Unlike the other ram, it takes only the recoil damage
+/// and no extra health per hit.
+/// </summary>
+public class 行为_加拉塔仙人掌撞击Kz : MonoBehaviour
+{
+	public GameObject[] 打击音效 = new GameObject[0];
+
+	public Zsx主属性 Data;
+
+	public 行为_加拉塔仙人掌Kz Data2;
+
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+
+	private void OnTriggerEnter2D(Collider2D collision)
+	{
+		if (Data.生命值 <= (0f))
+		{
+			return;
+		}
+		Zsx主属性 component = collision.transform.parent.GetComponent<Zsx主属性>();
+		bool flag = true;
+		if (((component.生命值 <= (0f)) || !(flag)))
+		{
+			flag = false;
+		}
+		if (component.阵营 == Data.阵营 || !(flag))
+		{
+			flag = false;
+		}
+		if (((Mathf.Abs(Data.高度 - component.高度)) >= 2f) || !(flag))
+		{
+			flag = false;
+		}
+		if ((component.碰撞属性 != "地面") || !(flag))
+		{
+			flag = false;
+		}
+		if (flag)
+		{
+			component.伤害(Data2.攻击力 * Data.攻击力比率 * 
+				(Data2.移动速度 / Data2.移动速度上限) * Data.移动速度 * 
+				Data.全局速度, Data2.攻击属性, base.gameObject, false);
+			Data.伤害(Data2.攻击力 * Data.攻击力比率 * (Data2.移动速度 / Data2.移动速度上限) * Data.移动速度 * 
+				Data.全局速度 * 0.5f, Data2.攻击属性, base.gameObject, false);
+			JT击退属性 component2 = Object.Instantiate(Data2.击退, transform.position, Quaternion.identity).GetComponent<JT击退属性>();
+			component2.击退目标 = component.gameObject;
+			// Knockback also scales with speed, so a slow ram barely pushes.
+			component2.击退值 = Data2.击退值 * (Data2.移动速度 / Data2.移动速度上限);
+			component2.击退衰减 = Data2.击退衰减;
+			component2.击退方向 = (component.transform.position - Data.transform.position).normalized;
+			if (打击音效.Length != 0)
+			{
+				int num = Random.Range(0, 打击音效.Length);
+				Object.Destroy(Object.Instantiate(打击音效[num], transform.position, Quaternion.identity), 2f);
+			}
+		}
+	}
+}
