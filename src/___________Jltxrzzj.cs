@@ -10,7 +10,7 @@ public class 行为_加拉塔仙人掌撞击Jltxrzzj : MonoBehaviour
 
 	public Zsx主属性 Data;
 
-	public 行为_加拉塔仙人掌Jltxrz Data2;
+	public 行为_加拉塔仙人掌Kz Data2;
 
 	private void Start()
 	{
