@@ -20,6 +20,14 @@ public abstract class Scene
         return Prefabs.Place(unit, side, x, y);
     }
 
+    /// <summary>A tombstone that never attacks: an enemy or ally that stands still.</summary>
+    protected static Zsx主属性 Dummy(int side, float x, float y = 0)
+    {
+        GameObject tombstone = Place("墓碑", side, x, y);
+        tombstone.GetComponent<行为_墓碑Mb>().攻击间隔上限 = 1000;
+        return Data(tombstone);
+    }
+
     protected static Zsx主属性 Data(GameObject unit)
     {
         return unit.GetComponent<Zsx主属性>();
