@@ -10,8 +10,7 @@ using UnityEngine;
 public static class Prefabs
 {
     public static readonly GameObject Knockback = Asset("击退", out JT击退属性 _);
-    public static readonly GameObject Sound = new GameObject("音效");
-    private static readonly GameObject[] Sounds = { Sound };
+    private static readonly GameObject[] Sounds = { new GameObject("音效") };
 
     public static readonly Dictionary<string, GameObject> Units = new Dictionary<string, GameObject>();
 

@@ -69,8 +69,8 @@ namespace UnityEngine
         {
             if (relativeTo == Space.Self)
             {
-                Vector3 right = new Vector3(up.y, -up.x, 0f);
-                translation = right * translation.x + up * translation.y;
+                Vector3 turnedUp = up;
+                translation = new Vector3(turnedUp.y, -turnedUp.x, 0f) * translation.x + turnedUp * translation.y;
             }
             position += translation;
         }
