@@ -305,12 +305,6 @@ public class 行为_烈日巫尸Lrws : MonoBehaviour
                     int 音效 = UnityEngine.Random.Range(0, 打击音效.Length);
                     Destroy(Instantiate(打击音效[音效], transform.position, Quaternion.identity) as GameObject, 2f);
                 }
-
-                if (打击音效.Length != 0)
-                {
-                    int 音效 = UnityEngine.Random.Range(0, 打击音效.Length);
-                    Destroy(Instantiate(打击音效[音效], transform.position, Quaternion.identity) as GameObject, 2f);
-                }
                 // Damage is applied at once at the blast point and does not wait for the
                 // projectile. Every enemy within 5 plus its size takes full damage.
                 Instantiate(爆炸, 目标点, Quaternion.identity);
