@@ -64,21 +64,18 @@ public class 行为_槲寄生Hjs : MonoBehaviour
     }
     void 待机时移动()
     {
-        if (this.当前动画 != "WALK")
+        // Attack states hold until the ATTACK_END frame event.
+        if (this.Data.状态机 != "ATTACK" && this.Data.状态机 != "ATTACK_JZ" && this.Data.允许移动 == true)
         {
-            // Attack states hold until the ATTACK_END frame event.
-            if (this.Data.状态机 != "ATTACK" && this.Data.状态机 != "ATTACK_JZ" && this.Data.允许移动 == true)
+            this.Data.状态机 = "WALK";
+            if (this.Data.目标)
             {
-                this.Data.状态机 = "WALK";
-                if (this.Data.目标)
+                Zsx主属性 目标 = this.Data.目标.GetComponent<Zsx主属性>();
+                // The second condition makes the first redundant unless the collision size is
+                // below -1; the unit stands once the target is within 攻击距离 - 1, e.g. 31 units.
+                if (Vector2.Distance(目标.transform.position, this.transform.position) < this.攻击距离 + 目标.碰撞体积 && Vector2.Distance(目标.transform.position, this.transform.position) < this.攻击距离 - 1)
                 {
-                    Zsx主属性 目标 = this.Data.目标.GetComponent<Zsx主属性>();
-                    // The second condition makes the first redundant unless the collision size is
-                    // below -1; the unit stands once the target is within 攻击距离 - 1, e.g. 31 units.
-                    if (Vector2.Distance(目标.transform.position, this.transform.position) < this.攻击距离 + 目标.碰撞体积 && Vector2.Distance(目标.transform.position, this.transform.position) < this.攻击距离 - 1)
-                    {
-                        this.Data.状态机 = "STAND";
-                    }
+                    this.Data.状态机 = "STAND";
                 }
             }
         }

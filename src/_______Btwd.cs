@@ -67,29 +67,26 @@ public class 行为_暴徒豌豆Btwd : MonoBehaviour
     }
     void 待机时移动()
     {
-        if (this.当前动画 != "WALK")
+        // Attack states are never interrupted here; they only end through the ATTACK_END frame
+        // event.
+        if (this.Data.状态机 != "ATTACK" && this.Data.状态机 != "ATTACK_JZ" && this.Data.允许移动 == true)
         {
-            // Attack states are never interrupted here; they only end through the ATTACK_END frame
-            // event.
-            if (this.Data.状态机 != "ATTACK" && this.Data.状态机 != "ATTACK_JZ" && this.Data.允许移动 == true)
+            this.Data.状态机 = "WALK";
+            if (this.Data.目标)
             {
-                this.Data.状态机 = "WALK";
-                if (this.Data.目标)
+                Zsx主属性 目标 = this.Data.目标.GetComponent<Zsx主属性>();
+                if (Vector2.Distance(目标.transform.position, this.transform.position) < this.攻击距离 + 目标.碰撞体积)
                 {
-                    Zsx主属性 目标 = this.Data.目标.GetComponent<Zsx主属性>();
-                    if (Vector2.Distance(目标.transform.position, this.transform.position) < this.攻击距离 + 目标.碰撞体积)
+                    // Even inside attack range the unit keeps walking while the target is
+                    // between 1 and 8 units away, closing in for the close attack; beyond 8 or
+                    // within 1 it stands.
+                    if (Vector2.Distance(目标.transform.position, this.transform.position) < 8 && Vector2.Distance(目标.transform.position, this.transform.position) > 1)
                     {
-                        // Even inside attack range the unit keeps walking while the target is
-                        // between 1 and 8 units away, closing in for the close attack; beyond 8 or
-                        // within 1 it stands.
-                        if (Vector2.Distance(目标.transform.position, this.transform.position) < 8 && Vector2.Distance(目标.transform.position, this.transform.position) > 1)
-                        {
-                            this.Data.状态机 = "WALK";
-                        }
-                        else
-                        {
-                            this.Data.状态机 = "STAND";
-                        }
+                        this.Data.状态机 = "WALK";
+                    }
+                    else
+                    {
+                        this.Data.状态机 = "STAND";
                     }
                 }
             }

@@ -71,14 +71,12 @@ public class 行为_读报僵尸Dbjs : MonoBehaviour {
                 }
             }
         }
-        if (当前动画 != "WALK") {
-            if (Data.状态机 != "ATTACK" && Data.状态机 != "FN" && Data.允许移动 == true) {
-                Data.状态机 = "WALK";
-                if (Data.目标) {
-                    Zsx主属性 目标 = Data.目标.GetComponent<Zsx主属性>();
-                    if (Vector2.Distance(目标.transform.position, transform.position) < 攻击距离 + 目标.碰撞体积) {//前进时不移动
-                        Data.状态机 = "STAND";
-                    }
+        if (Data.状态机 != "ATTACK" && Data.状态机 != "FN" && Data.允许移动 == true) {
+            Data.状态机 = "WALK";
+            if (Data.目标) {
+                Zsx主属性 目标 = Data.目标.GetComponent<Zsx主属性>();
+                if (Vector2.Distance(目标.transform.position, transform.position) < 攻击距离 + 目标.碰撞体积) {//前进时不移动
+                    Data.状态机 = "STAND";
                 }
             }
         }

@@ -84,7 +84,7 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 	{
 		// Only leaves an attack once ATTACK_END resets the state. It also holds in STAND while the
 		// target is within reach, so the guard doesn't walk into it.
-		if ((当前动画 != "WALK") && (Data.状态机 != "ATTACK") && Data.允许移动)
+		if ((Data.状态机 != "ATTACK") && Data.允许移动)
 		{
             Data.状态机 = "WALK";
 			if ((bool)(Data.目标))

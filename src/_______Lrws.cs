@@ -73,7 +73,7 @@ public class 行为_烈日巫尸Lrws : MonoBehaviour
         // When the target is within reach plus the target's size, this unit backs off if closer
         // than reach − 1 and stands otherwise. With the default reach of 24, it backs off inside
         // 23.
-        if (当前动画 != "WALK" && Data.状态机 != "ATTACK" && Data.允许移动 == true)
+        if (Data.状态机 != "ATTACK" && Data.允许移动 == true)
         {
             Data.状态机 = "WALK";
             if (Data.目标)

@@ -66,19 +66,17 @@ public class 行为_西瓜投手Xgts : MonoBehaviour {
         Arm.sortingOrder = (int)(transform.position.y * -1000 + transform.position.x * -100);
     }
     void 待机时移动() {
-        if (当前动画 != "WALK") {
-            if (Data.状态机 != "ATTACK" && Data.允许移动 == true) {
-                Data.状态机 = "WALK";
-                if (Data.目标) {
-                    Zsx主属性 目标 = Data.目标.GetComponent<Zsx主属性>();
-                    // Inside attack range it stands, and if the target is more than 1 unit inside
-                    // the range it backs away.
-                    if (Vector2.Distance(目标.transform.position, transform.position) < 攻击距离 + 目标.碰撞体积) {//前进时不移动
-                        if (Vector2.Distance(目标.transform.position, transform.position) < 攻击距离 - 1) {
-                            Data.状态机 = "WALK_BACK";
-                        } else {
-                            Data.状态机 = "STAND";
-                        }
+        if (Data.状态机 != "ATTACK" && Data.允许移动 == true) {
+            Data.状态机 = "WALK";
+            if (Data.目标) {
+                Zsx主属性 目标 = Data.目标.GetComponent<Zsx主属性>();
+                // Inside attack range it stands, and if the target is more than 1 unit inside
+                // the range it backs away.
+                if (Vector2.Distance(目标.transform.position, transform.position) < 攻击距离 + 目标.碰撞体积) {//前进时不移动
+                    if (Vector2.Distance(目标.transform.position, transform.position) < 攻击距离 - 1) {
+                        Data.状态机 = "WALK_BACK";
+                    } else {
+                        Data.状态机 = "STAND";
                     }
                 }
             }

@@ -82,7 +82,7 @@ public class 行为_橄榄球僵尸Glqjs : MonoBehaviour
         // Idle logic never overrides an attack or a charge. It only picks between walking and
         // standing, and it stands once the target is within reach plus the target's collision
         // size.
-        if (当前动画 != "WALK" && Data.状态机 != "ATTACK" && Data.状态机 != "RUN" && Data.状态机 != "ATTACK_RUN" && Data.允许移动 == true)
+        if (Data.状态机 != "ATTACK" && Data.状态机 != "RUN" && Data.状态机 != "ATTACK_RUN" && Data.允许移动 == true)
         {
             Data.状态机 = "WALK";
             if (Data.目标)

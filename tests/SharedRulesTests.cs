@@ -65,6 +65,27 @@ public class SharedRulesTests : Scene
         Assert.Equal(1f, data.全局速度);
     }
 
+    [Theory]
+    [InlineData("坚果护卫", typeof(行为_坚果护卫Jghw), 4f)]
+    [InlineData("读报僵尸", typeof(行为_读报僵尸Dbjs), 4f)]
+    [InlineData("橄榄球僵尸", typeof(行为_橄榄球僵尸Glqjs), 4f)]
+    [InlineData("暴徒豌豆", typeof(行为_暴徒豌豆Btwd), 12f)]
+    [InlineData("西瓜投手", typeof(行为_西瓜投手Xgts), 15.5f)]
+    [InlineData("烈日巫尸", typeof(行为_烈日巫尸Lrws), 25.5f)]
+    [InlineData("槲寄生", typeof(行为_槲寄生Hjs), 32.5f)]
+    public void A_walking_unit_stands_once_in_reach_while_its_attack_cools_down(string unit, System.Type behaviour, float distance)
+    {
+        GameObject walker = Place(unit, 1, 0);
+        object script = typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(behaviour).Invoke(walker, null);
+        behaviour.GetField("攻击间隔").SetValue(script, 0f);
+        behaviour.GetField("攻击间隔上限").SetValue(script, 10f);
+        behaviour.GetField("冲锋间隔")?.SetValue(script, 0f);
+        Dummy(2, distance);
+        Run(0.5f);
+        Assert.Equal("WALK", Data(walker).状态机);
+        Assert.True(RunUntil(() => Data(walker).状态机 == "STAND", 6));
+    }
+
     [Fact]
     public void Football_ram_does_not_hurt_while_the_zombie_is_not_charging()
     {
