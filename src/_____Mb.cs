@@ -113,27 +113,22 @@ public class 行为_墓碑Mb : MonoBehaviour
 		if (!(当前动画 == Data.状态机))
 		{
 			当前动画 = Data.状态机;
-			string text;
-			int num;
-			switch (text = 当前动画)
+			switch (当前动画)
 			{
 			case "STAND":
-				num = Random.Range(1, 2);
-				if (num == 1)
+				if (Random.Range(1, 2) == 1)
 				{
 					Arm.animation.Play("stand");
 				}
 				break;
 			case "ATTACK":
-				num = Random.Range(1, 2);
-				if (num == 1)
+				if (Random.Range(1, 2) == 1)
 				{
 					Arm.animation.Play("attack");
 				}
 				break;
 			case "DEATH":
-				num = Random.Range(1, 2);
-				if (num == 1)
+				if (Random.Range(1, 2) == 1)
 				{
 					Arm.animation.Play("death");
 				}
@@ -175,8 +170,7 @@ public class 行为_墓碑Mb : MonoBehaviour
 
 	private void 事件(string type, EventObject eventObject)
 	{
-		string name;
-		switch (name = eventObject.name)
+		switch (eventObject.name)
 		{
 		case "ATTACK":
 			for (int i = 0; i < 召唤数量; i++)

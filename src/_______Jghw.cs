@@ -112,20 +112,16 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 		if (!(当前动画 == Data.状态机))
 		{
 			当前动画 = Data.状态机;
-			string text;
-			int num;
-			switch (text = 当前动画)
+			switch (当前动画)
 			{
 			case "STAND":
-				num = Random.Range(1, 2);
-				if (num == 1)
+				if (Random.Range(1, 2) == 1)
 				{
 					Arm.animation.Play("stand");
 				}
 				break;
 			case "WALK":
-				num = Random.Range(1, 2);
-				if (num == 1)
+				if (Random.Range(1, 2) == 1)
 				{
 					Arm.animation.Play("walk");
 				}
@@ -270,8 +266,7 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 
 	private void 事件(string type, EventObject eventObject)
 	{
-		string name;
-		switch (name = eventObject.name)
+		switch (eventObject.name)
 		{
 		case "ATTACK":
 		{

@@ -103,29 +103,24 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 		if (!(当前动画 == Data.状态机))
 		{
 			当前动画 = Data.状态机;
-			string text;
-			int num;
-			switch (text = 当前动画)
+			switch (当前动画)
 			{
 			case "STAND":
 				// Random.Range with int bounds excludes the max, so this is always 1 and the
 				// animation always plays.
-				num = Random.Range(1, 2);
-				if (num == 1)
+				if (Random.Range(1, 2) == 1)
 				{
 					Arm.animation.Play("stand");
 				}
 				break;
 			case "WALK":
-				num = Random.Range(1, 2);
-				if (num == 1)
+				if (Random.Range(1, 2) == 1)
 				{
 					Arm.animation.Play("walk");
 				}
 				break;
 			case "DEATH":
-				num = Random.Range(1, 2);
-				if (num == 1)
+				if (Random.Range(1, 2) == 1)
 				{
 					Arm.animation.Play("death");
 				}
@@ -198,8 +193,7 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 
 	private void 事件(string type, EventObject eventObject)
 	{
-		string name;
-		switch (name = eventObject.name)
+		switch (eventObject.name)
 		{
 		case "ATTACK":
 		{
