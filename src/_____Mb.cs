@@ -87,19 +87,19 @@ public class 行为_墓碑Mb : MonoBehaviour
 				{
 					// Summons appear about 1 to 1.5 units ahead in the facing direction, within
 					// 1.2 units vertically.
-					Zsx主属性 component = Object.Instantiate(子弹, new Vector2(base.transform.position.x + 1.25f * Random.Range(0.8f, 1.2f) * Data.方向, base.transform.position.y + Random.Range(-1.2f, 1.2f)), Quaternion.identity).GetComponent<Zsx主属性>();
-					component.阵营 = Data.阵营;
+					Zsx主属性 召唤单位 = Object.Instantiate(子弹, new Vector2(base.transform.position.x + 1.25f * Random.Range(0.8f, 1.2f) * Data.方向, base.transform.position.y + Random.Range(-1.2f, 1.2f)), Quaternion.identity).GetComponent<Zsx主属性>();
+					召唤单位.阵营 = Data.阵营;
                     // Size is copied only when it differs from 1, so default-size summons keep
                     // their prefab size.
                     if (Data.尺寸 != 1f)
 					{
-						component.尺寸 = Data.尺寸;
+						召唤单位.尺寸 = Data.尺寸;
 					}
-					component.攻击力比率 = Data.攻击力比率;
+					召唤单位.攻击力比率 = Data.攻击力比率;
 					if (打击音效.Length != 0)
 					{
-						int num = Random.Range(0, 打击音效.Length);
-						Object.Destroy(Object.Instantiate(打击音效[num], base.transform.position, Quaternion.identity), 2f);
+						int 索引 = Random.Range(0, 打击音效.Length);
+						Object.Destroy(Object.Instantiate(打击音效[索引], base.transform.position, Quaternion.identity), 2f);
 					}
 				}
 			}
@@ -175,17 +175,17 @@ public class 行为_墓碑Mb : MonoBehaviour
 		case "ATTACK":
 			for (int i = 0; i < 召唤数量; i++)
 			{
-				Zsx主属性 component = Object.Instantiate(子弹, new Vector2(base.transform.position.x + 1.25f * Random.Range(0.8f, 1.2f) * Data.方向, base.transform.position.y + Random.Range(-1.2f, 1.2f)), Quaternion.identity).GetComponent<Zsx主属性>();
-				component.阵营 = Data.阵营;
+				Zsx主属性 召唤单位 = Object.Instantiate(子弹, new Vector2(base.transform.position.x + 1.25f * Random.Range(0.8f, 1.2f) * Data.方向, base.transform.position.y + Random.Range(-1.2f, 1.2f)), Quaternion.identity).GetComponent<Zsx主属性>();
+				召唤单位.阵营 = Data.阵营;
 				if (Data.尺寸 != 1f)
 				{
-					component.尺寸 = Data.尺寸;
+					召唤单位.尺寸 = Data.尺寸;
 				}
-				component.攻击力比率 = Data.攻击力比率;
+				召唤单位.攻击力比率 = Data.攻击力比率;
 				if (打击音效.Length != 0)
 				{
-					int num = Random.Range(0, 打击音效.Length);
-					Object.Destroy(Object.Instantiate(打击音效[num], base.transform.position, Quaternion.identity), 2f);
+					int 索引 = Random.Range(0, 打击音效.Length);
+					Object.Destroy(Object.Instantiate(打击音效[索引], base.transform.position, Quaternion.identity), 2f);
 				}
 			}
 			// 生命周期 counts attacks, not seconds. With the defaults of 10 cycles and 5 s between

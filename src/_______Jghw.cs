@@ -89,8 +89,8 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
             Data.状态机 = "WALK";
 			if ((bool)(Data.目标))
 			{
-				Zsx主属性 component = Data.目标.GetComponent<Zsx主属性>();
-				if (((Vector2.Distance(component.transform.position, base.transform.position)) < (攻击距离 + component.碰撞体积)))
+				Zsx主属性 目标 = Data.目标.GetComponent<Zsx主属性>();
+				if (((Vector2.Distance(目标.transform.position, base.transform.position)) < (攻击距离 + 目标.碰撞体积)))
 				{
 					Data.状态机 = "STAND";
 				}
@@ -233,8 +233,8 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 		// on the nearest valid enemy.
 		for (int i = 0; i < Game游戏属性.总单位.Count; i++)
 		{
-			Zsx主属性 component = Game游戏属性.总单位[i].GetComponent<Zsx主属性>();
-			if (敌人判断(component, true))
+			Zsx主属性 敌人 = Game游戏属性.总单位[i].GetComponent<Zsx主属性>();
+			if (敌人判断(敌人, true))
 			{
 				Data.目标 = Game游戏属性.总单位[i];
 			}
@@ -255,8 +255,8 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 	{
 		if ((bool)(Data.目标))
 		{
-			Zsx主属性 component = Data.目标.GetComponent<Zsx主属性>();
-			if (攻击间隔 >= (攻击间隔上限) && ((Vector2.Distance(component.transform.position, base.transform.position)) < 攻击距离 + component.碰撞体积))
+			Zsx主属性 敌人 = Data.目标.GetComponent<Zsx主属性>();
+			if (攻击间隔 >= (攻击间隔上限) && ((Vector2.Distance(敌人.transform.position, base.transform.position)) < 攻击距离 + 敌人.碰撞体积))
 			{
                 Data.状态机 = "ATTACK";
 				攻击间隔 = 0f;
@@ -274,27 +274,27 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 			{
 				break;
 			}
-			Zsx主属性 component2 = Data.目标.GetComponent<Zsx主属性>();
+			Zsx主属性 敌人 = Data.目标.GetComponent<Zsx主属性>();
 			// The hit reach is 2.5 times the attack range plus the guard's own collision size.
 			// That is looser than the range needed to start the swing, so a target backing off
 			// slightly is still hit.
-			if (!敌人判断(component2, false) || !((Vector2.Distance(component2.transform.position, base.transform.position)) < 
+			if (!敌人判断(敌人, false) || !((Vector2.Distance(敌人.transform.position, base.transform.position)) < 
 				攻击距离 * 2.5f + Data.碰撞体积))
 			{
 				break;
 			}
-			component2.伤害(攻击力 * Data.攻击力比率, 攻击属性, base.gameObject, false);
-			JT击退属性 component3 = Object.Instantiate(击退, base.transform.position, Quaternion.identity).GetComponent<JT击退属性>();
-			component3.击退目标 = component2.gameObject;
-			component3.击退值 = 击退值;
-			component3.击退衰减 = 击退衰减;
-			component3.击退方向 = (component2.transform.position - base.transform.position).normalized;
+			敌人.伤害(攻击力 * Data.攻击力比率, 攻击属性, base.gameObject, false);
+			JT击退属性 击退对象 = Object.Instantiate(击退, base.transform.position, Quaternion.identity).GetComponent<JT击退属性>();
+			击退对象.击退目标 = 敌人.gameObject;
+			击退对象.击退值 = 击退值;
+			击退对象.击退衰减 = 击退衰减;
+			击退对象.击退方向 = (敌人.transform.position - base.transform.position).normalized;
 			if (打击音效.Length == 0)
 			{
 				break;
 			}
-			int num = Random.Range(0, 打击音效.Length);
-			Object.Destroy(Object.Instantiate(打击音效[num], base.transform.position, Quaternion.identity), 2f);
+			int 索引 = Random.Range(0, 打击音效.Length);
+			Object.Destroy(Object.Instantiate(打击音效[索引], base.transform.position, Quaternion.identity), 2f);
 			break;
 		}
 		case "ATTACK_END":
@@ -308,28 +308,28 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 
 	private bool 敌人判断(Zsx主属性 data, bool 判断距离)
 	{
-		bool result = true;
-		if (data.生命值 <= (0f) || !(result))
+		bool 返回 = true;
+		if (data.生命值 <= (0f) || !(返回))
 		{
-			result = false;
+			返回 = false;
 		}
-		if (data.阵营 == Data.阵营 || !(result))
+		if (data.阵营 == Data.阵营 || !(返回))
 		{
-			result = false;
+			返回 = false;
 		}
 		// Floating targets can be picked, unlike with the cactus.
-		if ((data.碰撞属性 != "地面" && data.碰撞属性 != "浮空") || !(result))
+		if ((data.碰撞属性 != "地面" && data.碰撞属性 != "浮空") || !(返回))
 		{
-			result = false;
+			返回 = false;
 		}
-		if (((Vector2.Distance(data.transform.position, base.transform.position)) >= (视野 + Data.碰撞体积)) || !(result))
+		if (((Vector2.Distance(data.transform.position, base.transform.position)) >= (视野 + Data.碰撞体积)) || !(返回))
 		{
-			result = false;
+			返回 = false;
 		}
-		if ((bool)(Data.目标) && 判断距离 && ((Vector2.Distance(data.transform.position, base.transform.position)) >= (Vector2.Distance(Data.目标.transform.position, base.transform.position))) || !(result))
+		if ((bool)(Data.目标) && 判断距离 && ((Vector2.Distance(data.transform.position, base.transform.position)) >= (Vector2.Distance(Data.目标.transform.position, base.transform.position))) || !(返回))
 		{
-			result = false;
+			返回 = false;
 		}
-		return result;
+		return 返回;
 	}
 }

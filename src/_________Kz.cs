@@ -199,32 +199,32 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 		{
 			if (打击音效.Length != 0)
 			{
-				int num = Random.Range(0, 打击音效.Length);
-				Object.Destroy(Object.Instantiate(打击音效[num], base.transform.position, Quaternion.identity), 2f);
+				int 索引 = Random.Range(0, 打击音效.Length);
+				Object.Destroy(Object.Instantiate(打击音效[索引], base.transform.position, Quaternion.identity), 2f);
 			}
-			float num2 = 0f;
+			float 角度 = 0f;
 			// Nine spikes 40 degrees apart cover 360 degrees, a full ring starting from the unit's
 			// up vector.
 			for (int i = 0; i < 9; i++)
 			{
-				Zd子弹属性 component = Object.Instantiate(子弹, new Vector2(base.transform.position.x, base.transform.position.y), Quaternion.identity).GetComponent<Zd子弹属性>();
-				component.transform.GetChild(0).up = base.transform.up;
-				component.transform.GetChild(0).Rotate(Vector3.back * num2);
-				num2 -= 40f;
-				component.阵营 = Data.阵营;
-				component.攻击力 = 子弹攻击力 * Data.攻击力比率;
-				component.击退值 = 子弹击退值;
-				component.击退衰减 = 击退衰减;
-				component.生命值 = 子弹生命值;
-				component.生命周期 = 子弹生命周期;
-				component.速度 = 20f;
+				Zd子弹属性 子弹脚本 = Object.Instantiate(子弹, new Vector2(base.transform.position.x, base.transform.position.y), Quaternion.identity).GetComponent<Zd子弹属性>();
+				子弹脚本.transform.GetChild(0).up = base.transform.up;
+				子弹脚本.transform.GetChild(0).Rotate(Vector3.back * 角度);
+				角度 -= 40f;
+				子弹脚本.阵营 = Data.阵营;
+				子弹脚本.攻击力 = 子弹攻击力 * Data.攻击力比率;
+				子弹脚本.击退值 = 子弹击退值;
+				子弹脚本.击退衰减 = 击退衰减;
+				子弹脚本.生命值 = 子弹生命值;
+				子弹脚本.生命周期 = 子弹生命周期;
+				子弹脚本.速度 = 20f;
 				// Spike height scales with unit size and is offset by the unit's own height, so it
 				// matches the vertical band used by hit checks.
-				component.高度 = 0.25f * Data.尺寸 + Data.高度;
-				component.transform.localScale = new Vector3(Data.尺寸, Data.尺寸, Data.尺寸);
-				if (component.身体)
+				子弹脚本.高度 = 0.25f * Data.尺寸 + Data.高度;
+				子弹脚本.transform.localScale = new Vector3(Data.尺寸, Data.尺寸, Data.尺寸);
+				if (子弹脚本.身体)
 				{
-					component.身体.transform.position = new Vector2(base.transform.position.x, base.transform.position.y + component.高度);
+					子弹脚本.身体.transform.position = new Vector2(base.transform.position.x, base.transform.position.y + 子弹脚本.高度);
 				}
 			}
 			break;
@@ -241,31 +241,31 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 	/// </summary>
 	private bool 敌人判断(Zsx主属性 data, bool 判断距离)
 	{
-		bool result = true;
-		if (data.生命值 <= (0f) || !(result))
+		bool 返回 = true;
+		if (data.生命值 <= (0f) || !(返回))
 		{
-			result = false;
+			返回 = false;
 		}
-		if (data.阵营 == Data.阵营 || !(result))
+		if (data.阵营 == Data.阵营 || !(返回))
 		{
-			result = false;
+			返回 = false;
 		}
-		if ((data.碰撞属性 != "地面") || !(result))
+		if ((data.碰撞属性 != "地面") || !(返回))
 		{
-			result = false;
+			返回 = false;
 		}
-		if (((Vector2.Distance(data.transform.position, base.transform.position)) >= (视野 + Data.碰撞体积)) || !(result))
+		if (((Vector2.Distance(data.transform.position, base.transform.position)) >= (视野 + Data.碰撞体积)) || !(返回))
 		{
-			result = false;
+			返回 = false;
 		}
-		if (((Vector2.Distance(data.transform.position, base.transform.position)) <= (2f + Data.碰撞体积)) || !(result))
+		if (((Vector2.Distance(data.transform.position, base.transform.position)) <= (2f + Data.碰撞体积)) || !(返回))
 		{
-			result = false;
+			返回 = false;
 		}
-		if ((bool)(Data.目标) && 判断距离 && ((Vector2.Distance(data.transform.position, base.transform.position)) >= (Vector2.Distance(Data.目标.transform.position, base.transform.position))) || !(result))
+		if ((bool)(Data.目标) && 判断距离 && ((Vector2.Distance(data.transform.position, base.transform.position)) >= (Vector2.Distance(Data.目标.transform.position, base.transform.position))) || !(返回))
 		{
-			result = false;
+			返回 = false;
 		}
-		return result;
+		return 返回;
 	}
 }

@@ -57,38 +57,38 @@ public class 行为_加拉塔仙人掌子弹Jltxrzzd : MonoBehaviour
 			return;
 		}
 		// Every trigger collider is expected to sit under a parent carrying Zsx主属性.
-		Zsx主属性 component = collision.transform.parent.GetComponent<Zsx主属性>();
-		bool flag = true;
-		if (((component.生命值 <= (0f)) || !(flag)))
+		Zsx主属性 敌人 = collision.transform.parent.GetComponent<Zsx主属性>();
+		bool 开关 = true;
+		if (((敌人.生命值 <= (0f)) || !(开关)))
 		{
-			flag = false;
+			开关 = false;
 		}
-		if (component.阵营 == Data.阵营 || !(flag))
+		if (敌人.阵营 == Data.阵营 || !(开关))
 		{
-			flag = false;
+			开关 = false;
 		}
 		// Targets whose heights differ by 2 or more are ignored, so spikes pass over or under
 		// them.
-		if (((Mathf.Abs(Data.高度 - component.高度)) >= 2f) || !(flag))
+		if (((Mathf.Abs(Data.高度 - 敌人.高度)) >= 2f) || !(开关))
 		{
-			flag = false;
+			开关 = false;
 		}
-		if ((component.碰撞属性 != "地面" && component.碰撞属性 != "浮空" && component.碰撞属性 != "空中") || !(flag))
+		if ((敌人.碰撞属性 != "地面" && 敌人.碰撞属性 != "浮空" && 敌人.碰撞属性 != "空中") || !(开关))
 		{
-			flag = false;
+			开关 = false;
 		}
-		if (flag)
+		if (开关)
 		{
-			component.伤害(Data.攻击力, Data.攻击属性, base.gameObject, false);
-			JT击退属性 component2 = Object.Instantiate(击退, transform.position, Quaternion.identity).GetComponent<JT击退属性>();
-			component2.击退目标 = component.gameObject;
-			component2.击退值 = Data.击退值;
-			component2.击退衰减 = Data.击退衰减;
-			component2.击退方向 = (component.transform.position - Data.transform.position).normalized;
+			敌人.伤害(Data.攻击力, Data.攻击属性, base.gameObject, false);
+			JT击退属性 击退对象 = Object.Instantiate(击退, transform.position, Quaternion.identity).GetComponent<JT击退属性>();
+			击退对象.击退目标 = 敌人.gameObject;
+			击退对象.击退值 = Data.击退值;
+			击退对象.击退衰减 = Data.击退衰减;
+			击退对象.击退方向 = (敌人.transform.position - Data.transform.position).normalized;
 			if (打击音效.Length != 0)
 			{
-				int num = Random.Range(0, 打击音效.Length);
-				Object.Destroy(Object.Instantiate(打击音效[num], transform.position, Quaternion.identity), 2f);
+				int 索引 = Random.Range(0, 打击音效.Length);
+				Object.Destroy(Object.Instantiate(打击音效[索引], transform.position, Quaternion.identity), 2f);
 			}
 			// Each hit costs one health, so 子弹生命值 is the number of enemies a spike can pierce.
 			Data.生命值--;

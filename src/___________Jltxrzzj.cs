@@ -26,44 +26,44 @@ public class 行为_加拉塔仙人掌撞击Jltxrzzj : MonoBehaviour
 		{
 			return;
 		}
-		Zsx主属性 component = collision.transform.parent.GetComponent<Zsx主属性>();
-		bool flag = true;
-		if (((component.生命值 <= (0f)) || !(flag)))
+		Zsx主属性 敌人 = collision.transform.parent.GetComponent<Zsx主属性>();
+		bool 开关 = true;
+		if (((敌人.生命值 <= (0f)) || !(开关)))
 		{
-			flag = false;
+			开关 = false;
 		}
-		if (component.阵营 == Data.阵营 || !(flag))
+		if (敌人.阵营 == Data.阵营 || !(开关))
 		{
-			flag = false;
+			开关 = false;
 		}
-		if (((Mathf.Abs(Data.高度 - component.高度)) >= 2f) || !(flag))
+		if (((Mathf.Abs(Data.高度 - 敌人.高度)) >= 2f) || !(开关))
 		{
-			flag = false;
+			开关 = false;
 		}
-		if ((component.碰撞属性 != "地面") || !(flag))
+		if ((敌人.碰撞属性 != "地面") || !(开关))
 		{
-			flag = false;
+			开关 = false;
 		}
-		if (flag)
+		if (开关)
 		{
 			// Damage scales with speed relative to the cap. At full speed it is 攻击力 times the
 			// rates; standing still it is zero.
-			component.伤害(Data2.攻击力 * Data.攻击力比率 * 
+			敌人.伤害(Data2.攻击力 * Data.攻击力比率 * 
 				(Data2.移动速度 / Data2.移动速度上限) * Data.移动速度 * 
 				Data.全局速度, Data2.攻击属性, base.gameObject, false);
 			Data.伤害(Data2.攻击力 * Data.攻击力比率 * 
 				(Data2.移动速度 / Data2.移动速度上限) * Data.移动速度 * 
 				Data.全局速度 * 0.5f, Data2.攻击属性, base.gameObject, false);
-			JT击退属性 component2 = Object.Instantiate(Data2.击退, transform.position, Quaternion.identity).GetComponent<JT击退属性>();
-			component2.击退目标 = component.gameObject;
-			component2.击退值 = Data2.击退值 * 
+			JT击退属性 击退对象 = Object.Instantiate(Data2.击退, transform.position, Quaternion.identity).GetComponent<JT击退属性>();
+			击退对象.击退目标 = 敌人.gameObject;
+			击退对象.击退值 = Data2.击退值 * 
 				(Data2.移动速度 / Data2.移动速度上限);
-			component2.击退衰减 = Data2.击退衰减;
-			component2.击退方向 = (component.transform.position - Data.transform.position).normalized;
+			击退对象.击退衰减 = Data2.击退衰减;
+			击退对象.击退方向 = (敌人.transform.position - Data.transform.position).normalized;
 			if (打击音效.Length != 0)
 			{
-				int num = Random.Range(0, 打击音效.Length);
-				Object.Destroy(Object.Instantiate(打击音效[num], transform.position, Quaternion.identity), 2f);
+				int 索引 = Random.Range(0, 打击音效.Length);
+				Object.Destroy(Object.Instantiate(打击音效[索引], transform.position, Quaternion.identity), 2f);
 			}
 			// Each ram also takes one extra health from the owner, on top of the recoil damage.
 			Data.生命值--;
