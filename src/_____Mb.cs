@@ -77,7 +77,7 @@ public class 行为_墓碑Mb : MonoBehaviour
 
 	private void 死亡判断()
 	{
-		if (Data.生命值 <= (0f))
+		if (Data.生命值 <= 0f)
 		{
             // This guard makes the death summons happen only on the first frame health reaches
             // zero.
@@ -110,7 +110,7 @@ public class 行为_墓碑Mb : MonoBehaviour
 
 	private void 动画切换()
 	{
-		if (!(当前动画 == Data.状态机))
+		if (当前动画 != Data.状态机)
 		{
 			当前动画 = Data.状态机;
 			switch (当前动画)
@@ -153,7 +153,7 @@ public class 行为_墓碑Mb : MonoBehaviour
 
 	private void 攻击冷却()
 	{
-		if (攻击间隔 < (攻击间隔上限))
+		if (攻击间隔 < 攻击间隔上限)
 		{
 			攻击间隔 += Time.deltaTime * Data.全局速度 * Data.攻击速度;
 		}
@@ -161,7 +161,7 @@ public class 行为_墓碑Mb : MonoBehaviour
 
 	private void 攻击判定()
 	{
-		if (攻击间隔 >= (攻击间隔上限))
+		if (攻击间隔 >= 攻击间隔上限)
 		{
 			Data.状态机 = "ATTACK";
 			攻击间隔 = 0f;
@@ -191,7 +191,7 @@ public class 行为_墓碑Mb : MonoBehaviour
 			// 生命周期 counts attacks, not seconds. With the defaults of 10 cycles and 5 s between
 			// attacks, the tombstone dies after 10 summons, about 50 s at normal speed.
 			生命周期--;
-			if (生命周期 <= (0f))
+			if (生命周期 <= 0f)
 			{
 				Data.生命值 = 0f;
 			}

@@ -84,13 +84,13 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 	{
 		// Only leaves an attack once ATTACK_END resets the state. It also holds in STAND while the
 		// target is within reach, so the guard doesn't walk into it.
-		if ((Data.状态机 != "ATTACK") && Data.允许移动)
+		if (Data.状态机 != "ATTACK" && Data.允许移动)
 		{
             Data.状态机 = "WALK";
-			if ((bool)(Data.目标))
+			if (Data.目标)
 			{
 				Zsx主属性 目标 = Data.目标.GetComponent<Zsx主属性>();
-				if (((Vector2.Distance(目标.transform.position, base.transform.position)) < (攻击距离 + 目标.碰撞体积)))
+				if (Vector2.Distance(目标.transform.position, base.transform.position) < 攻击距离 + 目标.碰撞体积)
 				{
 					Data.状态机 = "STAND";
 				}
@@ -100,7 +100,7 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 
 	private void 死亡判断()
 	{
-		if (Data.生命值 <= (0f))
+		if (Data.生命值 <= 0f)
 		{
 			Data.死亡 = true;
 			Data.状态机 = "DEATH";
@@ -109,7 +109,7 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 
 	private void 动画切换()
 	{
-		if (!(当前动画 == Data.状态机))
+		if (当前动画 != Data.状态机)
 		{
 			当前动画 = Data.状态机;
 			switch (当前动画)
@@ -186,12 +186,12 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 		{
 			// Deceleration is twice acceleration.
 			移动速度 -= 加速度 * Time.deltaTime * 2f;
-			if (移动速度 < (0f))
+			if (移动速度 < 0f)
 			{
 				移动速度 = 0f;
 			}
 		}
-		if ((bool)(Data.目标))
+		if (Data.目标)
 		{
 			if (Data.目标.transform.position.x > base.transform.position.x)
 			{
@@ -204,7 +204,7 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 			// Translate uses local space, and the 方向 and sign factors cancel. The guard moves
 			// straight toward the target whichever way it faces.
 			base.transform.Translate((Data.目标.transform.position - base.transform.position).normalized * 移动速度 * Data.全局速度 * 
-				Data.移动速度 * (Data.方向) * Time.deltaTime * Mathf.Sign(Data.方向));
+				Data.移动速度 * Data.方向 * Time.deltaTime * Mathf.Sign(Data.方向));
 		}
 		else
 		{
@@ -243,7 +243,7 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 
 	private void 攻击冷却()
 	{
-		if (攻击间隔 < (攻击间隔上限))
+		if (攻击间隔 < 攻击间隔上限)
 		{
 			// The cooldown fills at a rate scaled by global and attack speed. It stops growing
 			// once it reaches the cap.
@@ -253,10 +253,10 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 
 	private void 攻击判定()
 	{
-		if ((bool)(Data.目标))
+		if (Data.目标)
 		{
 			Zsx主属性 敌人 = Data.目标.GetComponent<Zsx主属性>();
-			if (攻击间隔 >= (攻击间隔上限) && ((Vector2.Distance(敌人.transform.position, base.transform.position)) < 攻击距离 + 敌人.碰撞体积))
+			if (攻击间隔 >= 攻击间隔上限 && Vector2.Distance(敌人.transform.position, base.transform.position) < 攻击距离 + 敌人.碰撞体积)
 			{
                 Data.状态机 = "ATTACK";
 				攻击间隔 = 0f;
@@ -278,7 +278,7 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 			// The hit reach is 2.5 times the attack range plus the guard's own collision size.
 			// That is looser than the range needed to start the swing, so a target backing off
 			// slightly is still hit.
-			if (!敌人判断(敌人, false) || !((Vector2.Distance(敌人.transform.position, base.transform.position)) < 
+			if (!敌人判断(敌人, false) || !(Vector2.Distance(敌人.transform.position, base.transform.position) < 
 				攻击距离 * 2.5f + Data.碰撞体积))
 			{
 				break;
@@ -309,24 +309,24 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 	private bool 敌人判断(Zsx主属性 data, bool 判断距离)
 	{
 		bool 返回 = true;
-		if (data.生命值 <= (0f) || !(返回))
+		if (data.生命值 <= 0f || !返回)
 		{
 			返回 = false;
 		}
-		if (data.阵营 == Data.阵营 || !(返回))
+		if (data.阵营 == Data.阵营 || !返回)
 		{
 			返回 = false;
 		}
 		// Floating targets can be picked, unlike with the cactus.
-		if ((data.碰撞属性 != "地面" && data.碰撞属性 != "浮空") || !(返回))
+		if ((data.碰撞属性 != "地面" && data.碰撞属性 != "浮空") || !返回)
 		{
 			返回 = false;
 		}
-		if (((Vector2.Distance(data.transform.position, base.transform.position)) >= (视野 + Data.碰撞体积)) || !(返回))
+		if (Vector2.Distance(data.transform.position, base.transform.position) >= 视野 + Data.碰撞体积 || !返回)
 		{
 			返回 = false;
 		}
-		if ((bool)(Data.目标) && 判断距离 && ((Vector2.Distance(data.transform.position, base.transform.position)) >= (Vector2.Distance(Data.目标.transform.position, base.transform.position))) || !(返回))
+		if (Data.目标 && 判断距离 && Vector2.Distance(data.transform.position, base.transform.position) >= Vector2.Distance(Data.目标.transform.position, base.transform.position) || !返回)
 		{
 			返回 = false;
 		}

@@ -303,7 +303,7 @@ public class 行为_烈日巫尸Lrws : MonoBehaviour
                 if (打击音效.Length != 0)
                 {
                     int 音效 = UnityEngine.Random.Range(0, 打击音效.Length);
-                    Destroy(Instantiate(打击音效[音效], transform.position, Quaternion.identity) as GameObject, 2f);
+                    Destroy(Instantiate(打击音效[音效], transform.position, Quaternion.identity), 2f);
                 }
                 // Damage is applied at once at the blast point and does not wait for the
                 // projectile. Every enemy within 5 plus its size takes full damage.
@@ -340,8 +340,7 @@ public class 行为_烈日巫尸Lrws : MonoBehaviour
 
     bool 敌人判断(Zsx主属性 data, bool 判断距离)
     {
-        bool 开关 = new bool();
-        开关 = true;
+        bool 开关 = true;
 
         if (!(data.生命值 > 0))
         {

@@ -389,7 +389,7 @@ public class 行为_橄榄球僵尸Glqjs : MonoBehaviour
                 if (打击音效.Length != 0)
                 {
                     int 音效 = UnityEngine.Random.Range(0, 打击音效.Length);
-                    Destroy(Instantiate(打击音效[音效], transform.position, Quaternion.identity) as GameObject, 2f);
+                    Destroy(Instantiate(打击音效[音效], transform.position, Quaternion.identity), 2f);
                 }
                 // Every enemy within 1.75× reach also takes 30% splash damage and is knocked back.
                 // The primary target is included, so it is hit twice.
@@ -422,7 +422,7 @@ public class 行为_橄榄球僵尸Glqjs : MonoBehaviour
                         if (打击音效.Length != 0)
                         {
                             int 音效 = UnityEngine.Random.Range(0, 打击音效.Length);
-                            Destroy(Instantiate(打击音效[音效], transform.position, Quaternion.identity) as GameObject, 2f);
+                            Destroy(Instantiate(打击音效[音效], transform.position, Quaternion.identity), 2f);
                         }
                         if (Vector2.Distance(Data列表.transform.position, transform.position) < (攻击距离 * 2.5f + Data列表.碰撞体积))
                         {
@@ -462,8 +462,7 @@ public class 行为_橄榄球僵尸Glqjs : MonoBehaviour
         // Every check also fails if an earlier check already failed, so the first rule that fails
         // decides the result. The target must be alive, on another side, of a ground, floating or
         // 脑子 type, and within sight.
-        bool 开关 = new bool();
-        开关 = true;
+        bool 开关 = true;
 
         if (!(data.生命值 > 0))
         {

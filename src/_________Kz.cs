@@ -91,7 +91,7 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 
 	private void 死亡判断()
 	{
-		if (Data.生命值 <= (0f))
+		if (Data.生命值 <= 0f)
 		{
 			Data.死亡 = true;
 			Data.状态机 = "DEATH";
@@ -100,7 +100,7 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 
 	private void 动画切换()
 	{
-		if (!(当前动画 == Data.状态机))
+		if (当前动画 != Data.状态机)
 		{
 			当前动画 = Data.状态机;
 			switch (当前动画)
@@ -149,7 +149,7 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 	{
 		// Freezing zeroes speed, but WALK still adds acceleration in the same frame, so the unit
 		// creeps at 加速度 * deltaTime per frame.
-		if (Data.Buff_冻结 > (0f))
+		if (Data.Buff_冻结 > 0f)
 		{
 			移动速度 = 0f;
 		}
@@ -166,7 +166,7 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 			// Deceleration is eight times acceleration, so the cactus stops far faster than it
 			// speeds up.
 			移动速度 -= 加速度 * Time.deltaTime * 8f;
-			if (移动速度 < (0f))
+			if (移动速度 < 0f)
 			{
 				移动速度 = 0f;
 			}
@@ -175,7 +175,7 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 		{
 			// The direction eases toward the mouse at twice deltaTime per second rather than
 			// snapping; z=10 sets the depth ScreenToWorldPoint projects at.
-			移动方向 = Vector2.Lerp(移动方向, (Vector2)(Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10f)) - base.transform.position), Time.deltaTime * 2f);
+			移动方向 = Vector2.Lerp(移动方向, Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10f)) - base.transform.position, Time.deltaTime * 2f);
 			if (移动方向.x > 0f)
 			{
 				Data.方向 = 1;
@@ -187,7 +187,7 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 		}
 		// Multiplying by 方向 and by its sign cancels out, so the facing never flips the travel
 		// direction.
-		base.transform.Translate(移动方向.normalized * 移动速度 * Data.全局速度 * Data.移动速度 * (Data.方向) * Time.deltaTime *
+		base.transform.Translate(移动方向.normalized * 移动速度 * Data.全局速度 * Data.移动速度 * Data.方向 * Time.deltaTime *
 			Mathf.Sign(Data.方向));
 	}
 
@@ -242,27 +242,27 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 	private bool 敌人判断(Zsx主属性 data, bool 判断距离)
 	{
 		bool 返回 = true;
-		if (data.生命值 <= (0f) || !(返回))
+		if (data.生命值 <= 0f || !返回)
 		{
 			返回 = false;
 		}
-		if (data.阵营 == Data.阵营 || !(返回))
+		if (data.阵营 == Data.阵营 || !返回)
 		{
 			返回 = false;
 		}
-		if ((data.碰撞属性 != "地面") || !(返回))
+		if (data.碰撞属性 != "地面" || !返回)
 		{
 			返回 = false;
 		}
-		if (((Vector2.Distance(data.transform.position, base.transform.position)) >= (视野 + Data.碰撞体积)) || !(返回))
+		if (Vector2.Distance(data.transform.position, base.transform.position) >= 视野 + Data.碰撞体积 || !返回)
 		{
 			返回 = false;
 		}
-		if (((Vector2.Distance(data.transform.position, base.transform.position)) <= (2f + Data.碰撞体积)) || !(返回))
+		if (Vector2.Distance(data.transform.position, base.transform.position) <= 2f + Data.碰撞体积 || !返回)
 		{
 			返回 = false;
 		}
-		if ((bool)(Data.目标) && 判断距离 && ((Vector2.Distance(data.transform.position, base.transform.position)) >= (Vector2.Distance(Data.目标.transform.position, base.transform.position))) || !(返回))
+		if (Data.目标 && 判断距离 && Vector2.Distance(data.transform.position, base.transform.position) >= Vector2.Distance(Data.目标.transform.position, base.transform.position) || !返回)
 		{
 			返回 = false;
 		}

@@ -26,8 +26,7 @@ public class 行为_橄榄球僵尸撞击Glqjszj : MonoBehaviour
         {
             Zsx主属性 Data对象 = collision.transform.parent.GetComponent<Zsx主属性>();
 
-            bool 开关 = new bool();
-            开关 = true;
+            bool 开关 = true;
 
             if (!(Data对象.生命值 > 0))
             {
@@ -63,7 +62,7 @@ public class 行为_橄榄球僵尸撞击Glqjszj : MonoBehaviour
                 if (打击音效.Length != 0)
                 {
                     int 音效 = UnityEngine.Random.Range(0, 打击音效.Length);
-                    Destroy(Instantiate(打击音效[音效], transform.position, Quaternion.identity) as GameObject, 2f);
+                    Destroy(Instantiate(打击音效[音效], transform.position, Quaternion.identity), 2f);
                 }
 
                 // Units with 体型 above 2 stop the charge and start the run-attack. Smaller units

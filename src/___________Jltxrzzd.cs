@@ -25,7 +25,7 @@ public class 行为_加拉塔仙人掌子弹Jltxrzzd : MonoBehaviour
 	{
 		// This object lives under a parent root, so the root is destroyed with it. That assumes a
 		// parent always exists.
-		Object.Destroy((transform.parent).gameObject);
+		Object.Destroy(transform.parent.gameObject);
 	}
 
 	private void Update()
@@ -36,11 +36,11 @@ public class 行为_加拉塔仙人掌子弹Jltxrzzd : MonoBehaviour
 		{
 			Data.生命周期 -= Time.deltaTime;
 		}
-		if (Data.生命周期 <= (0f))
+		if (Data.生命周期 <= 0f)
 		{
 			Data.生命值 = 0f;
 		}
-		if (Data.生命值 > (0f))
+		if (Data.生命值 > 0f)
 		{
 			Data.transform.Translate(transform.up * Data.速度 * Time.deltaTime);
 			return;
@@ -52,28 +52,28 @@ public class 行为_加拉塔仙人掌子弹Jltxrzzd : MonoBehaviour
 
 	private void OnTriggerEnter2D(Collider2D collision)
 	{
-		if (Data.生命值 <= (0f))
+		if (Data.生命值 <= 0f)
 		{
 			return;
 		}
 		// Every trigger collider is expected to sit under a parent carrying Zsx主属性.
 		Zsx主属性 敌人 = collision.transform.parent.GetComponent<Zsx主属性>();
 		bool 开关 = true;
-		if (((敌人.生命值 <= (0f)) || !(开关)))
+		if (敌人.生命值 <= 0f || !开关)
 		{
 			开关 = false;
 		}
-		if (敌人.阵营 == Data.阵营 || !(开关))
+		if (敌人.阵营 == Data.阵营 || !开关)
 		{
 			开关 = false;
 		}
 		// Targets whose heights differ by 2 or more are ignored, so spikes pass over or under
 		// them.
-		if (((Mathf.Abs(Data.高度 - 敌人.高度)) >= 2f) || !(开关))
+		if (Mathf.Abs(Data.高度 - 敌人.高度) >= 2f || !开关)
 		{
 			开关 = false;
 		}
-		if ((敌人.碰撞属性 != "地面" && 敌人.碰撞属性 != "浮空" && 敌人.碰撞属性 != "空中") || !(开关))
+		if ((敌人.碰撞属性 != "地面" && 敌人.碰撞属性 != "浮空" && 敌人.碰撞属性 != "空中") || !开关)
 		{
 			开关 = false;
 		}

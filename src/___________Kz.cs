@@ -22,25 +22,25 @@ public class 行为_加拉塔仙人掌撞击Kz : MonoBehaviour
 
 	private void OnTriggerEnter2D(Collider2D collision)
 	{
-		if (Data.生命值 <= (0f))
+		if (Data.生命值 <= 0f)
 		{
 			return;
 		}
 		Zsx主属性 敌人 = collision.transform.parent.GetComponent<Zsx主属性>();
 		bool 开关 = true;
-		if (((敌人.生命值 <= (0f)) || !(开关)))
+		if (敌人.生命值 <= 0f || !开关)
 		{
 			开关 = false;
 		}
-		if (敌人.阵营 == Data.阵营 || !(开关))
+		if (敌人.阵营 == Data.阵营 || !开关)
 		{
 			开关 = false;
 		}
-		if (((Mathf.Abs(Data.高度 - 敌人.高度)) >= 2f) || !(开关))
+		if (Mathf.Abs(Data.高度 - 敌人.高度) >= 2f || !开关)
 		{
 			开关 = false;
 		}
-		if ((敌人.碰撞属性 != "地面") || !(开关))
+		if (敌人.碰撞属性 != "地面" || !开关)
 		{
 			开关 = false;
 		}
