@@ -31,13 +31,13 @@ public class 行为_墓碑Mb : MonoBehaviour
 
 	private void Awake()
 	{
-		Game游戏属性.总单位.Add(base.gameObject);
+		Game游戏属性.总单位.Add(gameObject);
 		Arm.AddDBEventListener("frameEvent", 事件);
 	}
 
 	private void OnDestroy()
 	{
-		Game游戏属性.总单位.Remove(base.gameObject);
+		Game游戏属性.总单位.Remove(gameObject);
 	}
 
 	private void Start()
@@ -60,7 +60,7 @@ public class 行为_墓碑Mb : MonoBehaviour
 
 	private void 层次()
 	{
-		Arm.sortingOrder = (int)(base.transform.position.y * -1000f + base.transform.position.x * -100f);
+		Arm.sortingOrder = (int)(transform.position.y * -1000f + transform.position.x * -100f);
 	}
 
 	private void 移动()
@@ -87,7 +87,7 @@ public class 行为_墓碑Mb : MonoBehaviour
 				{
 					// Summons appear about 1 to 1.5 units ahead in the facing direction, within
 					// 1.2 units vertically.
-					Zsx主属性 召唤单位 = Object.Instantiate(子弹, new Vector2(base.transform.position.x + 1.25f * Random.Range(0.8f, 1.2f) * Data.方向, base.transform.position.y + Random.Range(-1.2f, 1.2f)), Quaternion.identity).GetComponent<Zsx主属性>();
+					Zsx主属性 召唤单位 = Instantiate(子弹, new Vector2(transform.position.x + 1.25f * Random.Range(0.8f, 1.2f) * Data.方向, transform.position.y + Random.Range(-1.2f, 1.2f)), Quaternion.identity).GetComponent<Zsx主属性>();
 					召唤单位.阵营 = Data.阵营;
                     // Size is copied only when it differs from 1, so default-size summons keep
                     // their prefab size.
@@ -99,7 +99,7 @@ public class 行为_墓碑Mb : MonoBehaviour
 					if (打击音效.Length != 0)
 					{
 						int 索引 = Random.Range(0, 打击音效.Length);
-						Object.Destroy(Object.Instantiate(打击音效[索引], base.transform.position, Quaternion.identity), 2f);
+						Destroy(Instantiate(打击音效[索引], transform.position, Quaternion.identity), 2f);
 					}
 				}
 			}
@@ -175,7 +175,7 @@ public class 行为_墓碑Mb : MonoBehaviour
 		case "ATTACK":
 			for (int i = 0; i < 召唤数量; i++)
 			{
-				Zsx主属性 召唤单位 = Object.Instantiate(子弹, new Vector2(base.transform.position.x + 1.25f * Random.Range(0.8f, 1.2f) * Data.方向, base.transform.position.y + Random.Range(-1.2f, 1.2f)), Quaternion.identity).GetComponent<Zsx主属性>();
+				Zsx主属性 召唤单位 = Instantiate(子弹, new Vector2(transform.position.x + 1.25f * Random.Range(0.8f, 1.2f) * Data.方向, transform.position.y + Random.Range(-1.2f, 1.2f)), Quaternion.identity).GetComponent<Zsx主属性>();
 				召唤单位.阵营 = Data.阵营;
 				if (Data.尺寸 != 1f)
 				{
@@ -185,7 +185,7 @@ public class 行为_墓碑Mb : MonoBehaviour
 				if (打击音效.Length != 0)
 				{
 					int 索引 = Random.Range(0, 打击音效.Length);
-					Object.Destroy(Object.Instantiate(打击音效[索引], base.transform.position, Quaternion.identity), 2f);
+					Destroy(Instantiate(打击音效[索引], transform.position, Quaternion.identity), 2f);
 				}
 			}
 			// 生命周期 counts attacks, not seconds. With the defaults of 10 cycles and 5 s between
@@ -200,7 +200,7 @@ public class 行为_墓碑Mb : MonoBehaviour
 			Data.状态机 = "STAND";
 			break;
 		case "DEATH":
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 			break;
 		}
 	}

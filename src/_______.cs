@@ -19,6 +19,6 @@ public class 行为_动画消失 : MonoBehaviour
 
 	private void 动画结束(string type, EventObject eventObject)
 	{
-		Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 }

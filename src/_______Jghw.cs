@@ -41,7 +41,7 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 
 	private void Awake()
 	{
-		Game游戏属性.总单位.Add(base.gameObject);
+		Game游戏属性.总单位.Add(gameObject);
 		Arm.AddDBEventListener("frameEvent", 事件);
 		// The first search is delayed by 0.01 s per registered unit, so units spawned together
 		// don't all search on the same frame.
@@ -50,7 +50,7 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		Game游戏属性.总单位.Remove(base.gameObject);
+		Game游戏属性.总单位.Remove(gameObject);
 	}
 
 	private void Start()
@@ -77,7 +77,7 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 
 	private void 层次()
 	{
-		Arm.sortingOrder = (int)(base.transform.position.y * -1000f + base.transform.position.x * -100f);
+		Arm.sortingOrder = (int)(transform.position.y * -1000f + transform.position.x * -100f);
 	}
 
 	private void 待机时移动()
@@ -90,7 +90,7 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 			if (Data.目标)
 			{
 				Zsx主属性 目标 = Data.目标.GetComponent<Zsx主属性>();
-				if (Vector2.Distance(目标.transform.position, base.transform.position) < 攻击距离 + 目标.碰撞体积)
+				if (Vector2.Distance(目标.transform.position, transform.position) < 攻击距离 + 目标.碰撞体积)
 				{
 					Data.状态机 = "STAND";
 				}
@@ -193,7 +193,7 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 		}
 		if (Data.目标)
 		{
-			if (Data.目标.transform.position.x > base.transform.position.x)
+			if (Data.目标.transform.position.x > transform.position.x)
 			{
 				Data.方向 = 1;
 			}
@@ -203,7 +203,7 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 			}
 			// Translate uses local space, and the 方向 and sign factors cancel. The guard moves
 			// straight toward the target whichever way it faces.
-			base.transform.Translate((Data.目标.transform.position - base.transform.position).normalized * 移动速度 * Data.全局速度 * 
+			transform.Translate((Data.目标.transform.position - transform.position).normalized * 移动速度 * Data.全局速度 * 
 				Data.移动速度 * Data.方向 * Time.deltaTime * Mathf.Sign(Data.方向));
 		}
 		else
@@ -217,7 +217,7 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 			{
                 Data.方向 = -1;
 			}
-			base.transform.Translate(new Vector2(移动速度 * Data.全局速度 * Data.移动速度 * Data.方向, 0f) * Time.deltaTime);
+			transform.Translate(new Vector2(移动速度 * Data.全局速度 * Data.移动速度 * Data.方向, 0f) * Time.deltaTime);
 		}
 	}
 
@@ -256,7 +256,7 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 		if (Data.目标)
 		{
 			Zsx主属性 敌人 = Data.目标.GetComponent<Zsx主属性>();
-			if (攻击间隔 >= 攻击间隔上限 && Vector2.Distance(敌人.transform.position, base.transform.position) < 攻击距离 + 敌人.碰撞体积)
+			if (攻击间隔 >= 攻击间隔上限 && Vector2.Distance(敌人.transform.position, transform.position) < 攻击距离 + 敌人.碰撞体积)
 			{
                 Data.状态机 = "ATTACK";
 				攻击间隔 = 0f;
@@ -278,30 +278,30 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 			// The hit reach is 2.5 times the attack range plus the guard's own collision size.
 			// That is looser than the range needed to start the swing, so a target backing off
 			// slightly is still hit.
-			if (!敌人判断(敌人, false) || !(Vector2.Distance(敌人.transform.position, base.transform.position) < 
+			if (!敌人判断(敌人, false) || !(Vector2.Distance(敌人.transform.position, transform.position) < 
 				攻击距离 * 2.5f + Data.碰撞体积))
 			{
 				break;
 			}
-			敌人.伤害(攻击力 * Data.攻击力比率, 攻击属性, base.gameObject, false);
-			JT击退属性 击退对象 = Object.Instantiate(击退, base.transform.position, Quaternion.identity).GetComponent<JT击退属性>();
+			敌人.伤害(攻击力 * Data.攻击力比率, 攻击属性, gameObject, false);
+			JT击退属性 击退对象 = Instantiate(击退, transform.position, Quaternion.identity).GetComponent<JT击退属性>();
 			击退对象.击退目标 = 敌人.gameObject;
 			击退对象.击退值 = 击退值;
 			击退对象.击退衰减 = 击退衰减;
-			击退对象.击退方向 = (敌人.transform.position - base.transform.position).normalized;
+			击退对象.击退方向 = (敌人.transform.position - transform.position).normalized;
 			if (打击音效.Length == 0)
 			{
 				break;
 			}
 			int 索引 = Random.Range(0, 打击音效.Length);
-			Object.Destroy(Object.Instantiate(打击音效[索引], base.transform.position, Quaternion.identity), 2f);
+			Destroy(Instantiate(打击音效[索引], transform.position, Quaternion.identity), 2f);
 			break;
 		}
 		case "ATTACK_END":
             Data.状态机 = "STAND";
 			break;
 		case "DEATH":
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 			break;
 		}
 	}
@@ -322,11 +322,11 @@ public class 行为_坚果护卫Jghw : MonoBehaviour
 		{
 			返回 = false;
 		}
-		if (Vector2.Distance(data.transform.position, base.transform.position) >= 视野 + Data.碰撞体积 || !返回)
+		if (Vector2.Distance(data.transform.position, transform.position) >= 视野 + Data.碰撞体积 || !返回)
 		{
 			返回 = false;
 		}
-		if (Data.目标 && 判断距离 && Vector2.Distance(data.transform.position, base.transform.position) >= Vector2.Distance(Data.目标.transform.position, base.transform.position) || !返回)
+		if (Data.目标 && 判断距离 && Vector2.Distance(data.transform.position, transform.position) >= Vector2.Distance(Data.目标.transform.position, transform.position) || !返回)
 		{
 			返回 = false;
 		}

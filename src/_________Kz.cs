@@ -47,7 +47,7 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 
 	private void Awake()
 	{
-		Game游戏属性.总单位.Add(base.gameObject);
+		Game游戏属性.总单位.Add(gameObject);
 		// Attack and death effects are driven by armature frame events, so the listener must be
 		// registered before any animation plays.
 		Arm.AddDBEventListener("frameEvent", 事件);
@@ -55,7 +55,7 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		Game游戏属性.总单位.Remove(base.gameObject);
+		Game游戏属性.总单位.Remove(gameObject);
 	}
 
 	private void Start()
@@ -80,7 +80,7 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 	{
 		// Lower and further-left units get a higher sorting order; y is weighted ten times x so
 		// rows stay ordered before columns.
-		Arm.sortingOrder = (int)(base.transform.position.y * -1000f + base.transform.position.x * -100f);
+		Arm.sortingOrder = (int)(transform.position.y * -1000f + transform.position.x * -100f);
 	}
 
 	private void 待机时移动()
@@ -175,7 +175,7 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 		{
 			// The direction eases toward the mouse at twice deltaTime per second rather than
 			// snapping; z=10 sets the depth ScreenToWorldPoint projects at.
-			移动方向 = Vector2.Lerp(移动方向, Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10f)) - base.transform.position, Time.deltaTime * 2f);
+			移动方向 = Vector2.Lerp(移动方向, Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10f)) - transform.position, Time.deltaTime * 2f);
 			if (移动方向.x > 0f)
 			{
 				Data.方向 = 1;
@@ -187,7 +187,7 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 		}
 		// Multiplying by 方向 and by its sign cancels out, so the facing never flips the travel
 		// direction.
-		base.transform.Translate(移动方向.normalized * 移动速度 * Data.全局速度 * Data.移动速度 * Data.方向 * Time.deltaTime *
+		transform.Translate(移动方向.normalized * 移动速度 * Data.全局速度 * Data.移动速度 * Data.方向 * Time.deltaTime *
 			Mathf.Sign(Data.方向));
 	}
 
@@ -200,15 +200,15 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 			if (打击音效.Length != 0)
 			{
 				int 索引 = Random.Range(0, 打击音效.Length);
-				Object.Destroy(Object.Instantiate(打击音效[索引], base.transform.position, Quaternion.identity), 2f);
+				Destroy(Instantiate(打击音效[索引], transform.position, Quaternion.identity), 2f);
 			}
 			float 角度 = 0f;
 			// Nine spikes 40 degrees apart cover 360 degrees, a full ring starting from the unit's
 			// up vector.
 			for (int i = 0; i < 9; i++)
 			{
-				Zd子弹属性 子弹脚本 = Object.Instantiate(子弹, new Vector2(base.transform.position.x, base.transform.position.y), Quaternion.identity).GetComponent<Zd子弹属性>();
-				子弹脚本.transform.GetChild(0).up = base.transform.up;
+				Zd子弹属性 子弹脚本 = Instantiate(子弹, new Vector2(transform.position.x, transform.position.y), Quaternion.identity).GetComponent<Zd子弹属性>();
+				子弹脚本.transform.GetChild(0).up = transform.up;
 				子弹脚本.transform.GetChild(0).Rotate(Vector3.back * 角度);
 				角度 -= 40f;
 				子弹脚本.阵营 = Data.阵营;
@@ -224,13 +224,13 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 				子弹脚本.transform.localScale = new Vector3(Data.尺寸, Data.尺寸, Data.尺寸);
 				if (子弹脚本.身体)
 				{
-					子弹脚本.身体.transform.position = new Vector2(base.transform.position.x, base.transform.position.y + 子弹脚本.高度);
+					子弹脚本.身体.transform.position = new Vector2(transform.position.x, transform.position.y + 子弹脚本.高度);
 				}
 			}
 			break;
 		}
 		case "DEATH":
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 			break;
 		}
 	}
@@ -254,15 +254,15 @@ public class 行为_加拉塔仙人掌Kz : MonoBehaviour
 		{
 			返回 = false;
 		}
-		if (Vector2.Distance(data.transform.position, base.transform.position) >= 视野 + Data.碰撞体积 || !返回)
+		if (Vector2.Distance(data.transform.position, transform.position) >= 视野 + Data.碰撞体积 || !返回)
 		{
 			返回 = false;
 		}
-		if (Vector2.Distance(data.transform.position, base.transform.position) <= 2f + Data.碰撞体积 || !返回)
+		if (Vector2.Distance(data.transform.position, transform.position) <= 2f + Data.碰撞体积 || !返回)
 		{
 			返回 = false;
 		}
-		if (Data.目标 && 判断距离 && Vector2.Distance(data.transform.position, base.transform.position) >= Vector2.Distance(Data.目标.transform.position, base.transform.position) || !返回)
+		if (Data.目标 && 判断距离 && Vector2.Distance(data.transform.position, transform.position) >= Vector2.Distance(Data.目标.transform.position, transform.position) || !返回)
 		{
 			返回 = false;
 		}

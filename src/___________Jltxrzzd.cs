@@ -25,7 +25,7 @@ public class 行为_加拉塔仙人掌子弹Jltxrzzd : MonoBehaviour
 	{
 		// This object lives under a parent root, so the root is destroyed with it. That assumes a
 		// parent always exists.
-		Object.Destroy(transform.parent.gameObject);
+		Destroy(transform.parent.gameObject);
 	}
 
 	private void Update()
@@ -79,8 +79,8 @@ public class 行为_加拉塔仙人掌子弹Jltxrzzd : MonoBehaviour
 		}
 		if (开关)
 		{
-			敌人.伤害(Data.攻击力, Data.攻击属性, base.gameObject, false);
-			JT击退属性 击退对象 = Object.Instantiate(击退, transform.position, Quaternion.identity).GetComponent<JT击退属性>();
+			敌人.伤害(Data.攻击力, Data.攻击属性, gameObject, false);
+			JT击退属性 击退对象 = Instantiate(击退, transform.position, Quaternion.identity).GetComponent<JT击退属性>();
 			击退对象.击退目标 = 敌人.gameObject;
 			击退对象.击退值 = Data.击退值;
 			击退对象.击退衰减 = Data.击退衰减;
@@ -88,7 +88,7 @@ public class 行为_加拉塔仙人掌子弹Jltxrzzd : MonoBehaviour
 			if (打击音效.Length != 0)
 			{
 				int 索引 = Random.Range(0, 打击音效.Length);
-				Object.Destroy(Object.Instantiate(打击音效[索引], transform.position, Quaternion.identity), 2f);
+				Destroy(Instantiate(打击音效[索引], transform.position, Quaternion.identity), 2f);
 			}
 			// Each hit costs one health, so 子弹生命值 is the number of enemies a spike can pierce.
 			Data.生命值--;
@@ -97,6 +97,6 @@ public class 行为_加拉塔仙人掌子弹Jltxrzzd : MonoBehaviour
 
 	private void 动画结束(string type, EventObject eventObject)
 	{
-		Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 }

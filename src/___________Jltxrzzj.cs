@@ -50,11 +50,11 @@ public class 行为_加拉塔仙人掌撞击Jltxrzzj : MonoBehaviour
 			// rates; standing still it is zero.
 			敌人.伤害(Data2.攻击力 * Data.攻击力比率 * 
 				(Data2.移动速度 / Data2.移动速度上限) * Data.移动速度 * 
-				Data.全局速度, Data2.攻击属性, base.gameObject, false);
+				Data.全局速度, Data2.攻击属性, gameObject, false);
 			Data.伤害(Data2.攻击力 * Data.攻击力比率 * 
 				(Data2.移动速度 / Data2.移动速度上限) * Data.移动速度 * 
-				Data.全局速度 * 0.5f, Data2.攻击属性, base.gameObject, false);
-			JT击退属性 击退对象 = Object.Instantiate(Data2.击退, transform.position, Quaternion.identity).GetComponent<JT击退属性>();
+				Data.全局速度 * 0.5f, Data2.攻击属性, gameObject, false);
+			JT击退属性 击退对象 = Instantiate(Data2.击退, transform.position, Quaternion.identity).GetComponent<JT击退属性>();
 			击退对象.击退目标 = 敌人.gameObject;
 			击退对象.击退值 = Data2.击退值 * 
 				(Data2.移动速度 / Data2.移动速度上限);
@@ -63,7 +63,7 @@ public class 行为_加拉塔仙人掌撞击Jltxrzzj : MonoBehaviour
 			if (打击音效.Length != 0)
 			{
 				int 索引 = Random.Range(0, 打击音效.Length);
-				Object.Destroy(Object.Instantiate(打击音效[索引], transform.position, Quaternion.identity), 2f);
+				Destroy(Instantiate(打击音效[索引], transform.position, Quaternion.identity), 2f);
 			}
 			// Each ram also takes one extra health from the owner, on top of the recoil damage.
 			Data.生命值--;
