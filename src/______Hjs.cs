@@ -18,7 +18,7 @@ public class 行为_槲寄生Hjs : MonoBehaviour
     private void Awake()
     {
         Game游戏属性.总单位.Add(this.gameObject);
-        this.Arm.AddDBEventListener("frameEvent", new ListenerDelegate<EventObject>(this.事件));
+        this.Arm.AddDBEventListener("frameEvent", this.事件);
         // Search start is staggered by unit count, then repeats every 0.5 s.
         InvokeRepeating("索敌", Game游戏属性.总单位.Count * 0.01f, 0.5f);
     }

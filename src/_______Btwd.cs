@@ -17,7 +17,7 @@ public class 行为_暴徒豌豆Btwd : MonoBehaviour
     private void Awake()
     {
         Game游戏属性.总单位.Add(this.gameObject);
-        this.Arm.AddDBEventListener("frameEvent", new ListenerDelegate<EventObject>(this.事件));
+        this.Arm.AddDBEventListener("frameEvent", this.事件);
         // Search start is staggered by 0.01 s per registered unit, so units spawned together do
         // not all scan on the same frame; after that the scan repeats every 0.5 s.
         InvokeRepeating("索敌", Game游戏属性.总单位.Count * 0.01f, 0.5f);

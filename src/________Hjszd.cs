@@ -11,7 +11,7 @@ public class 行为_槲寄生子弹Hjszd : MonoBehaviour
     void Start()
     {
         this.Arm.animation.Play("wd");
-        this.Arm.AddDBEventListener("complete", new ListenerDelegate<EventObject>(this.动画结束));
+        this.Arm.AddDBEventListener("complete", this.动画结束);
     }
     private void OnDestroy()
     {
