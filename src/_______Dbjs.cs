@@ -243,7 +243,7 @@ public class 行为_读报僵尸Dbjs : MonoBehaviour {
                                 击退脚本.击退值 = 击退值;
                                 击退脚本.击退衰减 = 击退衰减;
                                 击退脚本.击退方向 = (敌人.transform.position - transform.position).normalized;
-                                if ((打击音效.Length > 0)) {
+                                if (打击音效.Length > 0) {
                                     int 随机 = Random.Range(0, 打击音效.Length);
                                     Destroy(Instantiate(打击音效[随机], transform.position, Quaternion.identity), 2);
                                 }

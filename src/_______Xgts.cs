@@ -265,7 +265,7 @@ public class 行为_西瓜投手Xgts : MonoBehaviour {
                         if (子弹脚本.身体) {
                             子弹脚本.身体.transform.position = new Vector2(transform.position.x, transform.position.y + 子弹脚本.高度);
                         }
-                        if ((打击音效.Length > 0)) {
+                        if (打击音效.Length > 0) {
                             int 随机 = Random.Range(0, 打击音效.Length);
                             Destroy(Instantiate(打击音效[随机], transform.position, Quaternion.identity), 2);
                         }
